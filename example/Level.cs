@@ -34,8 +34,9 @@ public class Level
         walk.anim = player.AddComponent<Animator>();
         player.AddComponent<Squash>();
         player.AddComponent<power>().detectionRadius = 0.5f;
-        Thing("Player collider", 0, 0).transform.SetParent(player.transform);
-        player.transform.GetChild(0).tag = "Player";
+        GameObject feet = Thing("Player collider", 0, 0);
+        feet.tag = "Player";
+        feet.transform.SetParent(player.transform);
 
         crate = Magic("crate", -2, 3);
         crate.AddComponent<Rigidbody2D>();
