@@ -44,19 +44,19 @@ void Edit(string title, GameObject thing, params (int row, int step)[] presses)
     level.Exit();
 }
 
+void Walk(KeyCode key)
+{
+    Input.Press(key);
+    level.Frames(1);
+    ShowPlayer($"{key} goes down");
+    level.Frames(19);
+    ShowPlayer($"{key} held");
+    Input.Release(key);
+}
+
 Say("-- walking");
-Input.Press(KeyCode.D);
-level.Frames(1);
-ShowPlayer("D goes down");
-level.Frames(19);
-ShowPlayer("D held");
-Input.Release(KeyCode.D);
-Input.Press(KeyCode.A);
-level.Frames(1);
-ShowPlayer("A goes down");
-level.Frames(19);
-ShowPlayer("A held");
-Input.Release(KeyCode.A);
+Walk(KeyCode.D);
+Walk(KeyCode.A);
 level.Frames(1);
 ShowPlayer("keys up");
 
