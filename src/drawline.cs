@@ -75,8 +75,8 @@ public class drawline : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoint
         newCard.transform.parent = this.transform;
         newCard.transform.eulerAngles = Vector3.zero;
         newCard.transform.localScale = Vector3.one;
-        // Uses the raw screen position as a world position, unlike the converted line points.
-        newCard.transform.position = eventData.position;
+        // At the line's end, on the canvas plane.
+        newCard.transform.position = point;
 
         // Removes only this component; the line and the GameObject stay, so one line is drawn per
         // object.

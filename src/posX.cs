@@ -50,11 +50,10 @@ public class posX : MonoBehaviour
 
                     rig.MovePosition(lerpedPos);
 
+                    // The offset counts as applied once the platform reaches its target.
+                    if (lerpedPos == pos)
+                        valor = obj.getValor(n);
                 }
-
-            // Truncated world x is compared against an offset, so motion continues while they
-            // differ.
-            valor = (int)rig.position.x;
         
         
         
@@ -94,7 +93,7 @@ public class posX : MonoBehaviour
     }
     private void OnTriggerExit2D(Collider2D collision)
     {
-        if (player != null)
+        if (player != null && collision.tag == "Player")
         {
             player.transform.SetParent(null);
             player = null;

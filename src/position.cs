@@ -68,12 +68,13 @@ public class position : MonoBehaviour
 
             rig.MovePosition(lerpedPos);
 
+            // The offsets count as applied once the body reaches their target.
+            if (lerpedPos == pos)
+            {
+                valorX = obj.getValor(nX);
+                valorY = obj.getValor(nY);
+            }
         }
-
-        // Stores the truncated world position, so this equals the edited offset only when initPosi
-        // is near zero.
-        valorX = (int)rig.position.x;
-        valorY = (int)rig.position.y;
     }
     void OnDisable()
     {

@@ -16,8 +16,6 @@ public class power : MonoBehaviour
         if (Input.GetMouseButtonDown(0) && gameController.controller.playerCanInteract)
         {
 
-            // Every tagged object in the circle opens the editor, so overlapping objects call
-            // showEditor more than once in one click.
             Collider2D[] detectedObjects = Physics2D.OverlapCircleAll(mousePosition, detectionRadius);    
 
             // Processa os objetos detectados
@@ -27,33 +25,37 @@ public class power : MonoBehaviour
                 {
                     editableObj obj = collider.GetComponent<editableObj>();
 
-                    anim.SetBool("magic",true);
+                    // On the clicked object's Animator, where disableMagic clears it.
+                    collider.GetComponent<Animator>().SetBool("magic",true);
 
+                    // Only the first tagged object opens the editor, the one that hover highlights.
                     gameController.controller.showEditor(obj.vars,obj.valors,obj);
+                    break;
                 }
             }
         }
         else
         {
             Collider2D[] detectedObjects = Physics2D.OverlapCircleAll(mousePosition, detectionRadius);
+            Animator last = anim;
+            anim = null;
 
             // Processa os objetos detectados
             foreach (Collider2D collider in detectedObjects)
             {
                 if (collider.CompareTag(detectionTag))
                 {
-                    // anim is replaced with the last hovered object's Animator, which the click
-                    // branch later sets "magic" on.
+                    // Only the first tagged object under the circle is highlighted.
                     anim = collider.GetComponent<Animator>();
                     anim.SetBool("selected",true);
+                    break;
                 }
             }
 
-            // Only clears the highlight when nothing at all is under the circle, tagged or not.
-            if(detectedObjects.Length == 0 && anim != null )
+            // Clears the last frame's highlight once its object is no longer the one hovered.
+            if(last != anim && last != null )
             {
-                anim.SetBool("selected",false);
-                anim = null;
+                last.SetBool("selected",false);
             }
         }
 

@@ -21,8 +21,8 @@ public class size : MonoBehaviour
         }
 
 
-        // Scale 1 maps to 0; scale 2 maps to 1.
-        valor =(int) this.transform.localScale.x - 1;
+        // The inverse of Update's half a unit a step: scale 1 maps to 0; scale 2 maps to 2.
+        valor =(int) ((this.transform.localScale.x - 1) * 2);
         n = obj.addVar("Tamanho", valor) -1;
 
         created = true;

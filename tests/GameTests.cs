@@ -84,19 +84,35 @@ public class GameTests
         level.Point(level.crate.transform.position);
         level.Frames(1);
         Assert.True(anim.GetBool("selected"));
+        var other = level.sizeBlock.GetComponent<Animator>();
+        level.Point(level.sizeBlock.transform.position);
+        level.Frames(1);
+        Assert.False(anim.GetBool("selected"));
+        Assert.True(other.GetBool("selected"));
+        level.Point(Player);
+        level.Frames(1);
+        Assert.False(other.GetBool("selected"));
         level.Point(new Vector2(0, -3));
         level.Frames(1);
         Assert.False(anim.GetBool("selected"));
     }
 
     [Fact]
-    public void A_click_opens_a_row_per_variable_only_on_a_magic_object()
+    public void A_click_opens_a_row_per_variable_of_one_magic_object()
     {
         level.Point(new Vector2(0, -3));
         level.Click();
         level.Frames(1);
         Assert.Empty(level.Rows());
         Assert.True(level.controller.playerCanInteract);
+
+        // Clicked in the frame the pointer comes, between the crate and the size block.
+        level.Point(new Vector2(-1, 3));
+        level.Click();
+        Assert.Single(level.Rows());
+        Assert.True(level.crate.GetComponent<Animator>().GetBool("magic"));
+        Assert.False(level.sizeBlock.GetComponent<Animator>().GetBool("magic"));
+        level.Exit();
 
         varEditorUI[] rows = level.Open(level.block);
         Assert.Equal(new[] { "posição Y", "posição X" }, rows.Select(r => r.label.text));
@@ -187,7 +203,10 @@ public class GameTests
         level.Frames(10);
         Assert.InRange(level.platform.transform.position.x, 5.1f, 6.9f);
         level.Frames(50);
-        Assert.Equal(7, level.platform.transform.position.x);
+        Near(7, level.platform.transform.position.x);
+        row.changeValue(5);
+        level.Frames(130);
+        Near(12, level.platform.transform.position.x);
     }
 
     [Fact]
@@ -206,6 +225,10 @@ public class GameTests
         rows[0].changeValue(-1);
         level.Frames(60);
         Assert.Equal(new Vector3(5, 2), level.block.transform.position);
+        rows[1].changeValue(4);
+        rows[0].changeValue(3);
+        level.Frames(130);
+        Assert.Equal(new Vector3(9, 5), level.block.transform.position);
     }
 
     [Fact]
@@ -233,6 +256,11 @@ public class GameTests
         level.Open(level.platform)[0].changeValue(2);
         level.Frames(60);
         Near(x + 2, Player.x);
+        level.crate.transform.position = level.platform.transform.position;
+        level.Frames(1);
+        level.crate.transform.position = new Vector3(-2, 3);
+        level.Frames(1);
+        Assert.Same(level.platform.transform, level.player.transform.parent);
         level.Exit();
         level.Hold(KeyCode.A, 30);
         Assert.Null(level.player.transform.parent);
@@ -249,7 +277,7 @@ public class GameTests
         Assert.Equal(new Vector3(2, 0), points.GetPosition(1));
         level.line.OnPointerUp(new PointerEventData { position = new Vector2(760, 440) });
         Assert.Equal(new Vector3(-2, -1), points.GetPosition(1));
-        Assert.Equal(new Vector3(760, 440), drawn.transform.GetChild(0).position);
+        Assert.Equal(new Vector3(-2, -1), drawn.transform.GetChild(0).position);
         Assert.Null(drawn.GetComponent<drawline>());
     }
 }
