@@ -203,10 +203,10 @@ public class GameTests
         level.Frames(10);
         Assert.InRange(level.platform.transform.position.x, 5.1f, 6.9f);
         level.Frames(50);
-        Near(7, level.platform.transform.position.x);
+        Assert.True(level.platform.transform.position == new Vector3(7, 0));
         row.changeValue(5);
         level.Frames(130);
-        Near(12, level.platform.transform.position.x);
+        Assert.True(level.platform.transform.position == new Vector3(12, 0));
     }
 
     [Fact]
