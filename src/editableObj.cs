@@ -23,10 +23,10 @@ public class editableObj : MonoBehaviour
         anim = this.GetComponent<Animator>();
     }
 
-    public int addVar(string a,int t)
+    public int addVar(string varName,int valor)
     {
-        vars.Add(a);
-        valors.Add(t);
+        vars.Add(varName);
+        valors.Add(valor);
         status.Add(true);
 
         // Returns the new count, so callers subtract one to get the index just added.
