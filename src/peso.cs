@@ -49,7 +49,7 @@ public class peso : MonoBehaviour
             }
 
             // Applied only after the range checks pass, one frame after a wrap.
-            rig.mass =(float) obj.getValor(n);
+            rig.mass = obj.getValor(n);
             valor = obj.getValor(n);
         }
     }

@@ -83,9 +83,7 @@ public class posX : MonoBehaviour
 
             // Needs the player's collider on a child object; the parent is what gets carried
             // along.
-            GameObject collisorPai = player.transform.parent.gameObject;
-
-            player = collisorPai;
+            player = player.transform.parent.gameObject;
 
             // Parenting makes the player ride with the platform as it moves.
             player.transform.SetParent(transform);

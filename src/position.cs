@@ -41,7 +41,7 @@ public class position : MonoBehaviour
         rig.gravityScale = 0;
 
         // Offsets are relative to where the body starts; value 0 means the start position.
-        initPosi = rig.position + new Vector2(0, 0);
+        initPosi = rig.position;
 
 
         valorX = 0;
