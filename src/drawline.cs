@@ -6,7 +6,7 @@ public class drawline : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoint
     private LineRenderer lineRenderer;
     private bool isDrawing = false;
     private Canvas canvas;
-    private RectTransform canvasRectTransform;  // Novo: referência ao RectTransform do Canvas
+    private RectTransform canvasRectTransform;  // Referência ao RectTransform do Canvas
 
     public GameObject card;
 
